@@ -1,0 +1,137 @@
+using System;
+using System.Data;
+using System.Data.Common;
+using Selbelor.ISOTool.Model;
+using Selbelor.ISOTool.Model.DataObjects;
+using Selbelor.ISOTool.Data;
+
+namespace Selbelor.ISOTool.Data.DataAdapters
+{
+    /// <summary>
+    /// Keeps the BulkMaterial rows in a DataSet and writes changes back through builder-generated
+    /// commands.
+    /// </summary>
+    public class BulkMaterialAdapter : IDataBaseAdapter
+    {
+        private DbConnection connection;
+        DbDataAdapter bulkMaterialEntriesAdapter;
+
+        /// <summary>
+        /// Static, so each new BulkMaterialAdapter replaces the dictionary that every caller sees.
+        /// </summary>
+        public static ISOToolDictionary<BulkMaterial> BulkMaterials { get; private set; }
+        /// <summary>
+        /// Replaced on every FillAdapters call. Save and New always work on the DataSet from the
+        /// latest fill.
+        /// </summary>
+        DataSet bulkMaterialsDataSet = new DataSet();
+
+        public BulkMaterialAdapter()
+        {
+            LogClass.Instance.Debug("Entering the ProjectsAdapter Constructor!");
+            BulkMaterials = new ISOToolDictionary<BulkMaterial>();
+            BulkMaterials.AddEvent += BulkMaterials_AddEvent;
+
+            connection = DataBaseProvider.CreateDbConnection();
+            bulkMaterialEntriesAdapter = DataBaseProvider.CreateDataAdapter();
+            
+            // Must run before Save, because Save uses the commands created here.
+            FillAdapters();
+            // Right after Fill no row has changed, so nothing is sent.
+            Save();
+        }
+
+        void BulkMaterials_AddEvent(object sender, ISOToolDictionaryEventArgs eventArgs)
+        {
+            LogClass.Instance.Debug("Entering the BulkMaterials_AddEvent method!");
+        }
+
+        public void Save()
+        {
+            LogClass.Instance.Debug("Entering the Save() method in BulkMaterialsAdapter!");
+            connection = DataBaseProvider.CreateDbConnection();
+            connection.Open();
+
+            bulkMaterialEntriesAdapter.InsertCommand.Connection = connection;
+            bulkMaterialEntriesAdapter.UpdateCommand.Connection = connection;
+            bulkMaterialEntriesAdapter.DeleteCommand.Connection = connection;
+
+            // Update(DataSet) works on the source table "Table", the name Fill gives the first
+            // result set.
+            bulkMaterialEntriesAdapter.Update(bulkMaterialsDataSet);
+
+            bulkMaterialsDataSet.AcceptChanges();
+
+            connection.Close();
+            connection.Dispose();
+        }
+
+        public void Load()
+        {
+            LogClass.Instance.Debug("Entering the Load() method in ProjectsAdapter!");
+            FillAdapters();
+            LoadBulkMaterials();
+        }
+
+        public void New()
+        {
+            // Tables[0] exists only after FillAdapters has run.
+            DataTable dataTable = bulkMaterialsDataSet.Tables[0];
+            dataTable.BeginLoadData();
+            DataRow newRow = bulkMaterialsDataSet.Tables[0].Rows.Add();
+            // The row is already added, so the count includes it. With 4 rows, the new row gets ID
+            // 5.
+            newRow["ID_BulkMaterial"] = bulkMaterialsDataSet.Tables[0].Rows.Count;                        
+            newRow["Name"] = "TestP";
+            dataTable.EndLoadData();
+        }
+
+        private void FillAdapters()
+        {
+            LogClass.Instance.Debug("Entering the FillAdapters() method in ProjectsAdapter!");
+            try
+            {
+                connection.Open();
+
+                string selectCommand = @"SELECT * FROM ISOToolDB.dbo.BulkMaterial";
+
+                // A fresh DataSet on every fill, so row changes not yet saved are dropped.
+                bulkMaterialsDataSet = new DataSet();
+                bulkMaterialEntriesAdapter.SelectCommand = DataBaseProvider.CreateCommand(connection);
+                bulkMaterialEntriesAdapter.SelectCommand.CommandText = selectCommand;
+                bulkMaterialEntriesAdapter.FillSchema(bulkMaterialsDataSet, SchemaType.Mapped);
+                bulkMaterialEntriesAdapter.Fill(bulkMaterialsDataSet);
+
+                DbCommandBuilder commandBuilder = DataBaseProvider.CreateCommandBuilder();
+                commandBuilder.DataAdapter = bulkMaterialEntriesAdapter;
+                // Only key columns go in the WHERE clause. A table without a key or unique column
+                // makes command generation throw.
+                commandBuilder.ConflictOption = ConflictOption.OverwriteChanges;
+                bulkMaterialEntriesAdapter.InsertCommand = commandBuilder.GetInsertCommand();
+                bulkMaterialEntriesAdapter.UpdateCommand = commandBuilder.GetUpdateCommand();
+                bulkMaterialEntriesAdapter.DeleteCommand = commandBuilder.GetDeleteCommand();
+
+            }
+            catch (Exception exc)
+            {
+                LogClass.Instance.Debug("Leaving with error the FillAdapters() method in ProjectsAdapter! /n", exc.Message);
+                throw new DBEngineException("Could not create projects adapter!", exc);
+            }
+            finally
+            {
+                // The field is null after this. Save assigns a new connection.
+                if (connection.State != ConnectionState.Closed)
+                {
+                    connection.Close();
+                }
+                connection.Dispose();
+                connection = null;
+                LogClass.Instance.Debug("Leaving with closing connection in FillAdapters() method ProjectsAdapter! /n");
+            }
+        }
+
+        private void LoadBulkMaterials()
+        {
+        }
+    }
+}

@@ -1,0 +1,134 @@
+using System;
+using System.Data;
+using System.Data.Common;
+using Selbelor.ISOTool.Model;
+using Selbelor.ISOTool.Model.DataObjects;
+using Selbelor.ISOTool.Data;
+
+namespace Selbelor.ISOTool.Data.DataAdapters
+{
+    /// <summary>
+    /// Keeps the Estimates rows in a DataSet and writes changes back through builder-generated
+    /// commands.
+    /// </summary>
+    public class EstimatesAdapter
+    {
+        private DbConnection connection;
+        DbDataAdapter estimatesEntriesAdapter;
+
+        /// <summary>
+        /// Static, so each new EstimatesAdapter replaces the dictionary that every caller sees.
+        /// </summary>
+        public static ISOToolDictionary<Estimate> Estimates { get; private set; }
+        /// <summary>
+        /// Replaced on every FillAdapters call. Save and New always work on the DataSet from the
+        /// latest fill.
+        /// </summary>
+        DataSet estimatesDataSet = new DataSet();
+
+        public EstimatesAdapter()
+        {
+            LogClass.Instance.Debug("Entering the EstimatesAdapter Constructor!");
+            Estimates = new ISOToolDictionary<Estimate>();
+            Estimates.AddEvent += Estimates_AddEvent;
+
+            connection = DataBaseProvider.CreateDbConnection();
+            estimatesEntriesAdapter = DataBaseProvider.CreateDataAdapter();
+            // Must run before Save, because Save uses the commands created here.
+            FillAdapters();
+            // Right after Fill no row has changed, so nothing is sent.
+            Save();
+        }
+
+        void Estimates_AddEvent(object sender, ISOToolDictionaryEventArgs eventArgs)
+        {
+            LogClass.Instance.Debug("Entering the Estimates_AddEvent method!");
+        }
+
+        public void Save()
+        {
+            LogClass.Instance.Debug("Entering the Save() method in EstimatesAdapter!");
+            connection = DataBaseProvider.CreateDbConnection();
+            connection.Open();
+            
+            estimatesEntriesAdapter.InsertCommand.Connection = connection;
+            estimatesEntriesAdapter.UpdateCommand.Connection = connection;
+            estimatesEntriesAdapter.DeleteCommand.Connection = connection;
+            
+            // Update(DataSet) works on the source table "Table", the name Fill gives the first
+            // result set.
+            estimatesEntriesAdapter.Update(estimatesDataSet);
+            estimatesDataSet.AcceptChanges();
+            
+            connection.Close();
+            connection.Dispose();
+        }
+
+        public void Load()
+        {
+            LogClass.Instance.Debug("Entering the Load() method in EstimatesAdapter!");
+            FillAdapters();
+            LoadEstimates();
+        }
+
+        public void New()
+        {
+            // Tables[0] exists only after FillAdapters has run.
+            DataTable dataTable = estimatesDataSet.Tables[0];
+            dataTable.BeginLoadData();
+            DataRow newRow = estimatesDataSet.Tables[0].Rows.Add();
+            // The count includes the row just added. With 7 rows, the new row gets ID 8. All other
+            // columns stay at their defaults.
+            newRow["ID_Estimate"] = estimatesDataSet.Tables[0].Rows.Count;            
+            dataTable.EndLoadData();
+        }
+
+        private void FillAdapters()
+        {
+            LogClass.Instance.Debug("Entering the FillAdapters() method in ProjectsAdapter!");
+            try
+            {
+                connection.Open();
+
+                string selectCommand = @"SELECT * FROM ISOToolDB.dbo.Estimates";
+
+                // A fresh DataSet on every fill, so row changes not yet saved are dropped.
+                estimatesDataSet = new DataSet();
+                estimatesEntriesAdapter.SelectCommand = DataBaseProvider.CreateCommand(connection);
+                estimatesEntriesAdapter.SelectCommand.CommandText = selectCommand;
+                estimatesEntriesAdapter.FillSchema(estimatesDataSet, SchemaType.Mapped);
+                estimatesEntriesAdapter.Fill(estimatesDataSet);
+
+                DbCommandBuilder commandBuilder = DataBaseProvider.CreateCommandBuilder();
+                commandBuilder.DataAdapter = estimatesEntriesAdapter;
+                // Only key columns go in the WHERE clause. A table without a key or unique column
+                // makes command generation throw.
+                commandBuilder.ConflictOption = ConflictOption.OverwriteChanges;
+                estimatesEntriesAdapter.InsertCommand = commandBuilder.GetInsertCommand();
+                estimatesEntriesAdapter.UpdateCommand = commandBuilder.GetUpdateCommand();
+                estimatesEntriesAdapter.DeleteCommand = commandBuilder.GetDeleteCommand();
+
+            }
+            catch (Exception exc)
+            {
+                LogClass.Instance.Debug("Leaving with error the FillAdapters() method in EstimatesAdapter! /n", exc.Message);
+                throw new DBEngineException("Could not create Estimates adapter!", exc);
+            }
+            finally
+            {
+                // The field is null after this. Save assigns a new connection.
+                if (connection.State != ConnectionState.Closed)
+                {
+                    connection.Close();
+                }
+                connection.Dispose();
+                connection = null;
+                LogClass.Instance.Debug("Leaving with closing connection in FillAdapters() method ProjectsAdapter! /n");
+            }
+        }
+
+        private void LoadEstimates()
+        {
+        }
+    }
+}

@@ -1,0 +1,26 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+
+namespace Selbelor.ISOTool.PDS
+{
+    public class PDSReportFileReader : StreamReader
+    {
+        public PDSReportFileReader(string filePath) : base(filePath)
+        {
+        }
+
+        /// <summary>
+        /// Reads through a temporary array as long as the buffer, then copies that whole array into
+        /// the buffer.
+        /// </summary>
+        public override int ReadBlock(char[] buffer, int index, int count)
+        {
+            char[] tmpBuffer = new char[buffer.Length];
+            int nRet = base.ReadBlock(tmpBuffer, index, count);
+            tmpBuffer.CopyTo(buffer, 0);
+
+            return nRet;
+        }
+    }
+}
