@@ -1,5 +1,5 @@
 using Selbelor.ISOTool.Data.DataAdapters;
-using Selbelor.ISOTool.Data.Data;
+using Selbelor.ISOTool.Data;
 
 namespace Selbelor.ISOTool.DataAccessLayer
 {

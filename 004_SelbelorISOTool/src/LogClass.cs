@@ -3,6 +3,7 @@ namespace Selbelor.ISOTool
 {
     public partial class LogClass : Logger
     {
+        private static NLog.Logger log;
         public static NLog.Logger Instance { get { return log; } }
         /// <summary>
         /// Static constructor runs once, so every caller shares one logger.

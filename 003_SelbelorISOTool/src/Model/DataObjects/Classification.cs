@@ -1,0 +1,8 @@
+namespace Selbelor.ISOTool.Model.DataObjects
+{
+    public class Classification
+    {
+        public decimal Id { get; set; }
+        public string Name { get; set; }
+    }
+}

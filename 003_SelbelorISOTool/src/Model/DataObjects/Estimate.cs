@@ -1,0 +1,7 @@
+namespace Selbelor.ISOTool.Model.DataObjects
+{
+    public class Estimate
+    {
+        public decimal Id { get; set; }
+    }
+}

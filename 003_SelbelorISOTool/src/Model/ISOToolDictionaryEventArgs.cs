@@ -1,0 +1,8 @@
+using System;
+
+namespace Selbelor.ISOTool.Model
+{
+    public class ISOToolDictionaryEventArgs : EventArgs
+    {
+    }
+}

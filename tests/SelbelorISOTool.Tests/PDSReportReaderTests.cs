@@ -1,0 +1,30 @@
+using System.IO;
+using Selbelor.ISOTool.DataAccessLayer.Import;
+using Xunit;
+
+namespace Selbelor.ISOTool.Tests
+{
+    public class PDSReportReaderTests
+    {
+        [Fact]
+        public void ParseReadsAReport()
+        {
+            string path = Path.GetTempFileName();
+            File.WriteAllText(path, "Line,Size\n1-P-100,2\n1-P-101,4\n");
+            try
+            {
+                Assert.True(PDSReportReader.Parse(path));
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
+
+        [Fact]
+        public void ParseOfAMissingFileGivesFalse()
+        {
+            Assert.False(PDSReportReader.Parse(Path.Combine(Path.GetTempPath(), "no-such-report.txt")));
+        }
+    }
+}
