@@ -32,7 +32,6 @@ namespace Selbelor.ISOTool.Data.DataAdapters
             BulkMaterials = new ISOToolDictionary<BulkMaterial>();
             BulkMaterials.AddEvent += BulkMaterials_AddEvent;
 
-            connection = DataBaseProvider.CreateDbConnection();
             bulkMaterialEntriesAdapter = DataBaseProvider.CreateDataAdapter();
             
             // Must run before Save, because Save uses the commands created here.
@@ -89,6 +88,8 @@ namespace Selbelor.ISOTool.Data.DataAdapters
         private void FillAdapters()
         {
             LogClass.Instance.Debug("Entering the FillAdapters() method in ProjectsAdapter!");
+            // Each fill takes a fresh connection, as Save does, and closes and disposes it.
+            connection = DataBaseProvider.CreateDbConnection();
             try
             {
                 connection.Open();
@@ -132,6 +133,14 @@ namespace Selbelor.ISOTool.Data.DataAdapters
 
         private void LoadBulkMaterials()
         {
+            foreach (DataRow row in bulkMaterialsDataSet.Tables[0].Rows)
+            {
+                BulkMaterial bulkMaterial = new BulkMaterial();
+                bulkMaterial.Id = (decimal)row["ID_BulkMaterial"];
+                bulkMaterial.Name = (string)row["Name"];
+
+                BulkMaterials.Add(bulkMaterial.Id.ToString(), bulkMaterial);
+            }
         }
     }
 }

@@ -33,7 +33,6 @@ namespace Selbelor.ISOTool.Data.DataAdapters
             Classifications = new ISOToolDictionary<Classification>();
             Classifications.AddEvent += Classifications_AddEvent;
 
-            connection = DataBaseProvider.CreateDbConnection();
             classificationEntriesAdapter = DataBaseProvider.CreateDataAdapter();
 
             // Must run before Save, because Save uses the commands created here.
@@ -87,6 +86,8 @@ namespace Selbelor.ISOTool.Data.DataAdapters
         private void FillAdapters()
         {
             LogClass.Instance.Debug("Entering the FillAdapters() method in ClassificationAdapter!");
+            // Each fill takes a fresh connection, as Save does, and closes and disposes it.
+            connection = DataBaseProvider.CreateDbConnection();
             try
             {
                 connection.Open();

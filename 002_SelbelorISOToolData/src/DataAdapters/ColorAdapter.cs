@@ -32,8 +32,6 @@ namespace Selbelor.ISOTool.Data.DataAdapters
             Colors = new ISOToolDictionary<Color>();
             Colors.AddEvent += Colors_AddEvent;
 
-            // FillAdapters opens, closes and disposes this connection. Save creates its own.
-            connection = DataBaseProvider.CreateDbConnection();
             classificationEntriesAdapter = DataBaseProvider.CreateDataAdapter();
 
             // Must run before Save, because Save uses the insert, update and delete commands
@@ -89,6 +87,8 @@ namespace Selbelor.ISOTool.Data.DataAdapters
         private void FillAdapters()
         {
             LogClass.Instance.Debug("Entering the FillAdapters() method in ColorAdapter!");
+            // Each fill takes a fresh connection, as Save does, and closes and disposes it.
+            connection = DataBaseProvider.CreateDbConnection();
             try
             {                
                 connection.Open();

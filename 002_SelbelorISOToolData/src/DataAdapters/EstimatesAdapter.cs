@@ -32,7 +32,6 @@ namespace Selbelor.ISOTool.Data.DataAdapters
             Estimates = new ISOToolDictionary<Estimate>();
             Estimates.AddEvent += Estimates_AddEvent;
 
-            connection = DataBaseProvider.CreateDbConnection();
             estimatesEntriesAdapter = DataBaseProvider.CreateDataAdapter();
             // Must run before Save, because Save uses the commands created here.
             FillAdapters();
@@ -86,6 +85,8 @@ namespace Selbelor.ISOTool.Data.DataAdapters
         private void FillAdapters()
         {
             LogClass.Instance.Debug("Entering the FillAdapters() method in ProjectsAdapter!");
+            // Each fill takes a fresh connection, as Save does, and closes and disposes it.
+            connection = DataBaseProvider.CreateDbConnection();
             try
             {
                 connection.Open();
@@ -129,6 +130,13 @@ namespace Selbelor.ISOTool.Data.DataAdapters
 
         private void LoadEstimates()
         {
+            foreach (DataRow row in estimatesDataSet.Tables[0].Rows)
+            {
+                Estimate estimate = new Estimate();
+                estimate.Id = (decimal)row["ID_Estimate"];
+
+                Estimates.Add(estimate.Id.ToString(), estimate);
+            }
         }
     }
 }

@@ -32,7 +32,6 @@ namespace Selbelor.ISOTool.Data.DataAdapters
             Projects = new ISOToolDictionary<Project>();
             Projects.AddEvent += Projects_AddEvent;
 
-            connection = DataBaseProvider.CreateDbConnection();
             projectsEntriesAdapter = DataBaseProvider.CreateDataAdapter();            
             // Must run before Save, because Save uses the commands created here.
             FillAdapters();
@@ -88,6 +87,8 @@ namespace Selbelor.ISOTool.Data.DataAdapters
         private void FillAdapters()
         {
             LogClass.Instance.Debug("Entering the FillAdapters() method in ProjectsAdapter!");
+            // Each fill takes a fresh connection, as Save does, and closes and disposes it.
+            connection = DataBaseProvider.CreateDbConnection();
             try
             {
                 connection.Open();
@@ -131,6 +132,14 @@ namespace Selbelor.ISOTool.Data.DataAdapters
 
         private void LoadProjects()
 		{
+            foreach (DataRow row in projectsDataSet.Tables[0].Rows)
+            {
+                Project project = new Project();
+                project.Id = (decimal)row["ID_Project"];
+                project.Name = (string)row["Name"];
+
+                Projects.Add(project.Id.ToString(), project);
+            }
         }
     }
 }
