@@ -75,6 +75,38 @@ namespace Selbelor.ISOTool.Tests
         }
 
         [Fact]
+        public void NewTakesTheIdAfterTheHighestOne()
+        {
+            // Row 1 is gone, so the one row left has ID 2, and the row count would give 2 again.
+            foreach (string table in new[] { "Projects", "BulkMaterial", "Classification" })
+            {
+                Database.Execute("INSERT INTO dbo." + table + " VALUES ($1, $2)", 2m, "Kept");
+            }
+            Database.Execute("INSERT INTO dbo.Estimates VALUES ($1)", 2m);
+            ProjectsAdapter projects = new ProjectsAdapter();
+            BulkMaterialAdapter bulkMaterials = new BulkMaterialAdapter();
+            ClassificationAdapter classifications = new ClassificationAdapter();
+            EstimatesAdapter estimates = new EstimatesAdapter();
+            projects.New();
+            projects.Save();
+            bulkMaterials.New();
+            bulkMaterials.Save();
+            classifications.New();
+            classifications.Save();
+            estimates.New();
+            estimates.Save();
+            projects.Load();
+            bulkMaterials.Load();
+            classifications.Load();
+            estimates.Load();
+
+            Assert.Equal("TestP", ProjectsAdapter.Projects["3"].Name);
+            Assert.Equal("TestP", BulkMaterialAdapter.BulkMaterials["3"].Name);
+            Assert.Equal("TestP", ClassificationAdapter.Classifications["3"].Name);
+            Assert.Equal(3m, EstimatesAdapter.Estimates["3"].Id);
+        }
+
+        [Fact]
         public void ASecondLoadAddsNoEntries()
         {
             Database.Execute("INSERT INTO dbo.Classification VALUES ($1, $2)", 1m, "Pipe");

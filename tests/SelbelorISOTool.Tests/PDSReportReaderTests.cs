@@ -1,5 +1,6 @@
 using System.IO;
 using Selbelor.ISOTool.DataAccessLayer.Import;
+using Selbelor.ISOTool.PDS;
 using Xunit;
 
 namespace Selbelor.ISOTool.Tests
@@ -19,6 +20,21 @@ namespace Selbelor.ISOTool.Tests
             {
                 File.Delete(path);
             }
+        }
+
+        [Fact]
+        public void ReadBlockFillsOnlyTheRangeAsked()
+        {
+            string path = Path.GetTempFileName();
+            File.WriteAllText(path, "abc");
+            char[] buffer = "xxxxxx".ToCharArray();
+            using (PDSReportFileReader reader = new PDSReportFileReader(path))
+            {
+                Assert.Equal(3, reader.ReadBlock(buffer, 2, 3));
+            }
+            File.Delete(path);
+
+            Assert.Equal("xxabcx", new string(buffer));
         }
 
         [Fact]

@@ -78,9 +78,9 @@ namespace Selbelor.ISOTool.Data.DataAdapters
             DataTable dataTable = bulkMaterialsDataSet.Tables[0];
             dataTable.BeginLoadData();
             DataRow newRow = bulkMaterialsDataSet.Tables[0].Rows.Add();
-            // The row is already added, so the count includes it. With 4 rows, the new row gets ID
-            // 5.
-            newRow["ID_BulkMaterial"] = bulkMaterialsDataSet.Tables[0].Rows.Count;                        
+            // One more than the highest ID, or 1 in an empty table. The row just added has no ID
+            // yet, so MAX skips it.
+            newRow["ID_BulkMaterial"] = dataTable.Compute("MAX(ID_BulkMaterial)", null) is decimal highestId ? highestId + 1 : 1;
             newRow["Name"] = "TestP";
             dataTable.EndLoadData();
         }

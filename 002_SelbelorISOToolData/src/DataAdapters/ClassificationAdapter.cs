@@ -77,8 +77,9 @@ namespace Selbelor.ISOTool.Data.DataAdapters
             classificationsTable.BeginLoadData();
             DataRow newRow = classificationsTable.Rows.Add();
             
-            // The count includes the row just added. With 3 rows, the new row gets ID 4.
-            newRow["ID_Classification"] = classificationsTable.Rows.Count;
+            // One more than the highest ID, or 1 in an empty table. The row just added has no ID
+            // yet, so MAX skips it.
+            newRow["ID_Classification"] = classificationsTable.Compute("MAX(ID_Classification)", null) is decimal highestId ? highestId + 1 : 1;
             newRow["Name"] = "TestP";
             classificationsTable.EndLoadData();
         }

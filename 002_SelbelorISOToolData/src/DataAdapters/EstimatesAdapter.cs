@@ -76,9 +76,9 @@ namespace Selbelor.ISOTool.Data.DataAdapters
             DataTable dataTable = estimatesDataSet.Tables[0];
             dataTable.BeginLoadData();
             DataRow newRow = estimatesDataSet.Tables[0].Rows.Add();
-            // The count includes the row just added. With 7 rows, the new row gets ID 8. All other
-            // columns stay at their defaults.
-            newRow["ID_Estimate"] = estimatesDataSet.Tables[0].Rows.Count;            
+            // One more than the highest ID, or 1 in an empty table. The row just added has no ID
+            // yet, so MAX skips it. All other columns stay at their defaults.
+            newRow["ID_Estimate"] = dataTable.Compute("MAX(ID_Estimate)", null) is decimal highestId ? highestId + 1 : 1;
             dataTable.EndLoadData();
         }
 

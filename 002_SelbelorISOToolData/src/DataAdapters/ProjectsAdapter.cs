@@ -77,8 +77,9 @@ namespace Selbelor.ISOTool.Data.DataAdapters
             DataTable dataTable = projectsDataSet.Tables[0];
             dataTable.BeginLoadData();
             DataRow newRow = projectsDataSet.Tables[0].Rows.Add();
-            // The count includes the row just added. With 2 rows, the new row gets ID 3.
-            newRow["ID_Project"] = projectsDataSet.Tables[0].Rows.Count;
+            // One more than the highest ID, or 1 in an empty table. The row just added has no ID
+            // yet, so MAX skips it.
+            newRow["ID_Project"] = dataTable.Compute("MAX(ID_Project)", null) is decimal highestId ? highestId + 1 : 1;
             newRow["Name"] = "TestP";
             
             dataTable.EndLoadData();

@@ -11,14 +11,14 @@ namespace Selbelor.ISOTool.PDS
         }
 
         /// <summary>
-        /// Reads through a temporary array as long as the buffer, then copies that whole array into
-        /// the buffer.
+        /// Reads through a temporary array as long as the buffer, then copies the characters read
+        /// into the same place in the buffer.
         /// </summary>
         public override int ReadBlock(char[] buffer, int index, int count)
         {
             char[] tmpBuffer = new char[buffer.Length];
             int nRet = base.ReadBlock(tmpBuffer, index, count);
-            tmpBuffer.CopyTo(buffer, 0);
+            Array.Copy(tmpBuffer, index, buffer, index, nRet);
 
             return nRet;
         }
