@@ -57,12 +57,16 @@ namespace Selbelor.ISOTool.Data.DataAdapters
 
             // Update(DataSet) works on the source table "Table", the name Fill gives the first
             // result set.
-            bulkMaterialEntriesAdapter.Update(bulkMaterialsDataSet);
-
-            bulkMaterialsDataSet.AcceptChanges();
-
-            connection.Close();
-            connection.Dispose();
+            try
+            {
+                bulkMaterialEntriesAdapter.Update(bulkMaterialsDataSet);
+                bulkMaterialsDataSet.AcceptChanges();
+            }
+            finally
+            {
+                connection.Close();
+                connection.Dispose();
+            }
         }
 
         public void Load()

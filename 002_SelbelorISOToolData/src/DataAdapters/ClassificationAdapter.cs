@@ -58,11 +58,16 @@ namespace Selbelor.ISOTool.Data.DataAdapters
             
             // Sends one command for each added, modified or deleted row. AcceptChanges then marks
             // every row Unchanged.
-            classificationEntriesAdapter.Update(classificationsTable);            
-            classificationsTable.AcceptChanges();
-
-            connection.Close();
-            connection.Dispose();
+            try
+            {
+                classificationEntriesAdapter.Update(classificationsTable);
+                classificationsTable.AcceptChanges();
+            }
+            finally
+            {
+                connection.Close();
+                connection.Dispose();
+            }
         }
 
         public void Load()

@@ -59,11 +59,16 @@ namespace Selbelor.ISOTool.Data.DataAdapters
             
             // Sends one command for each added, modified or deleted row. AcceptChanges then marks
             // every row Unchanged.
-            classificationEntriesAdapter.Update(colorsTable);            
-            colorsTable.AcceptChanges();
-
-            connection.Close();
-            connection.Dispose();
+            try
+            {
+                classificationEntriesAdapter.Update(colorsTable);
+                colorsTable.AcceptChanges();
+            }
+            finally
+            {
+                connection.Close();
+                connection.Dispose();
+            }
         }
 
         public void Load()

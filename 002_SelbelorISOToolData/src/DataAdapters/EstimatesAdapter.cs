@@ -56,11 +56,16 @@ namespace Selbelor.ISOTool.Data.DataAdapters
             
             // Update(DataSet) works on the source table "Table", the name Fill gives the first
             // result set.
-            estimatesEntriesAdapter.Update(estimatesDataSet);
-            estimatesDataSet.AcceptChanges();
-            
-            connection.Close();
-            connection.Dispose();
+            try
+            {
+                estimatesEntriesAdapter.Update(estimatesDataSet);
+                estimatesDataSet.AcceptChanges();
+            }
+            finally
+            {
+                connection.Close();
+                connection.Dispose();
+            }
         }
 
         public void Load()

@@ -56,12 +56,16 @@ namespace Selbelor.ISOTool.Data.DataAdapters
 
             // Update(DataSet) works on the source table "Table", the name Fill gives the first
             // result set.
-            projectsEntriesAdapter.Update(projectsDataSet);
-
-            projectsDataSet.AcceptChanges();
-
-            connection.Close();
-            connection.Dispose();
+            try
+            {
+                projectsEntriesAdapter.Update(projectsDataSet);
+                projectsDataSet.AcceptChanges();
+            }
+            finally
+            {
+                connection.Close();
+                connection.Dispose();
+            }
         }
 
         public void Load()
