@@ -14,7 +14,7 @@ namespace Selbelor.ISOTool.Data.DataAdapters
     public class ColorAdapter
     {
         private DbConnection connection;
-        DbDataAdapter classificationEntriesAdapter;
+        DbDataAdapter colorEntriesAdapter;
 
         private DataTable colorsTable;
 
@@ -32,7 +32,7 @@ namespace Selbelor.ISOTool.Data.DataAdapters
             Colors = new ISOToolDictionary<Color>();
             Colors.AddEvent += Colors_AddEvent;
 
-            classificationEntriesAdapter = DataBaseProvider.CreateDataAdapter();
+            colorEntriesAdapter = DataBaseProvider.CreateDataAdapter();
 
             // Must run before Save, because Save uses the insert, update and delete commands
             // created here.
@@ -53,15 +53,15 @@ namespace Selbelor.ISOTool.Data.DataAdapters
             connection = DataBaseProvider.CreateDbConnection();
             connection.Open();
 
-            classificationEntriesAdapter.InsertCommand.Connection = connection;
-            classificationEntriesAdapter.UpdateCommand.Connection = connection;
-            classificationEntriesAdapter.DeleteCommand.Connection = connection;
+            colorEntriesAdapter.InsertCommand.Connection = connection;
+            colorEntriesAdapter.UpdateCommand.Connection = connection;
+            colorEntriesAdapter.DeleteCommand.Connection = connection;
             
             // Sends one command for each added, modified or deleted row. AcceptChanges then marks
             // every row Unchanged.
             try
             {
-                classificationEntriesAdapter.Update(colorsTable);
+                colorEntriesAdapter.Update(colorsTable);
                 colorsTable.AcceptChanges();
             }
             finally
@@ -100,22 +100,22 @@ namespace Selbelor.ISOTool.Data.DataAdapters
                 
                 string selectCommand = @"SELECT * FROM ISOToolDB.dbo.Colors";
 
-                classificationEntriesAdapter.SelectCommand = DataBaseProvider.CreateCommand(connection);                
-                classificationEntriesAdapter.SelectCommand.CommandText = selectCommand;
+                colorEntriesAdapter.SelectCommand = DataBaseProvider.CreateCommand(connection);                
+                colorEntriesAdapter.SelectCommand.CommandText = selectCommand;
                 // FillSchema runs first so the table gets the primary key. Because of that key,
                 // later fills merge rows by key instead of duplicating them.
-                classificationEntriesAdapter.FillSchema(colorsTable, SchemaType.Mapped);
-                classificationEntriesAdapter.Fill(colorsTable);
+                colorEntriesAdapter.FillSchema(colorsTable, SchemaType.Mapped);
+                colorEntriesAdapter.Fill(colorsTable);
 
                 DbCommandBuilder commandBuilder = DataBaseProvider.CreateCommandBuilder();
-                commandBuilder.DataAdapter = classificationEntriesAdapter;
+                commandBuilder.DataAdapter = colorEntriesAdapter;
                 // OverwriteChanges puts only key columns in the WHERE clause, so updates and
                 // deletes apply whatever else changed in the database. Generation fails when the
                 // query returns no key or unique column.
                 commandBuilder.ConflictOption = ConflictOption.OverwriteChanges;
-                classificationEntriesAdapter.InsertCommand = commandBuilder.GetInsertCommand();
-                classificationEntriesAdapter.UpdateCommand = commandBuilder.GetUpdateCommand();
-                classificationEntriesAdapter.DeleteCommand = commandBuilder.GetDeleteCommand();
+                colorEntriesAdapter.InsertCommand = commandBuilder.GetInsertCommand();
+                colorEntriesAdapter.UpdateCommand = commandBuilder.GetUpdateCommand();
+                colorEntriesAdapter.DeleteCommand = commandBuilder.GetDeleteCommand();
 
             }
             catch (Exception exc)
