@@ -28,7 +28,7 @@ namespace Selbelor.ISOTool.Data.DataAdapters
 
         public BulkMaterialAdapter()
         {
-            LogClass.Instance.Debug("Entering the ProjectsAdapter Constructor!");
+            LogClass.Instance.Debug("Entering the BulkMaterialAdapter Constructor!");
             BulkMaterials = new ISOToolDictionary<BulkMaterial>();
             BulkMaterials.AddEvent += BulkMaterials_AddEvent;
 
@@ -47,7 +47,7 @@ namespace Selbelor.ISOTool.Data.DataAdapters
 
         public void Save()
         {
-            LogClass.Instance.Debug("Entering the Save() method in BulkMaterialsAdapter!");
+            LogClass.Instance.Debug("Entering the Save() method in BulkMaterialAdapter!");
             connection = DataBaseProvider.CreateDbConnection();
             connection.Open();
 
@@ -71,7 +71,7 @@ namespace Selbelor.ISOTool.Data.DataAdapters
 
         public void Load()
         {
-            LogClass.Instance.Debug("Entering the Load() method in ProjectsAdapter!");
+            LogClass.Instance.Debug("Entering the Load() method in BulkMaterialAdapter!");
             FillAdapters();
             LoadBulkMaterials();
         }
@@ -91,7 +91,7 @@ namespace Selbelor.ISOTool.Data.DataAdapters
 
         private void FillAdapters()
         {
-            LogClass.Instance.Debug("Entering the FillAdapters() method in ProjectsAdapter!");
+            LogClass.Instance.Debug("Entering the FillAdapters() method in BulkMaterialAdapter!");
             // Each fill takes a fresh connection, as Save does, and closes and disposes it.
             connection = DataBaseProvider.CreateDbConnection();
             try
@@ -119,8 +119,8 @@ namespace Selbelor.ISOTool.Data.DataAdapters
             }
             catch (Exception exc)
             {
-                LogClass.Instance.Debug("Leaving with error the FillAdapters() method in ProjectsAdapter! /n", exc.Message);
-                throw new DBEngineException("Could not create projects adapter!", exc);
+                LogClass.Instance.Debug("Leaving with error the FillAdapters() method in BulkMaterialAdapter! /n", exc.Message);
+                throw new DBEngineException("Could not create BulkMaterial adapter!", exc);
             }
             finally
             {
@@ -131,7 +131,7 @@ namespace Selbelor.ISOTool.Data.DataAdapters
                 }
                 connection.Dispose();
                 connection = null;
-                LogClass.Instance.Debug("Leaving with closing connection in FillAdapters() method ProjectsAdapter! /n");
+                LogClass.Instance.Debug("Leaving with closing connection in FillAdapters() method BulkMaterialAdapter! /n");
             }
         }
 

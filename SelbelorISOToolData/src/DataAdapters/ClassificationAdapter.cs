@@ -29,7 +29,7 @@ namespace Selbelor.ISOTool.Data.DataAdapters
         {
             classificationsTable = new DataTable();
             classificationsTable.TableName = "Classification";
-            LogClass.Instance.Debug("Entering the ProjectsAdapter Constructor!");
+            LogClass.Instance.Debug("Entering the ClassificationAdapter Constructor!");
             Classifications = new ISOToolDictionary<Classification>();
             Classifications.AddEvent += Classifications_AddEvent;
 

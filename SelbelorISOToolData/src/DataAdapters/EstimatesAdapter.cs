@@ -89,7 +89,7 @@ namespace Selbelor.ISOTool.Data.DataAdapters
 
         private void FillAdapters()
         {
-            LogClass.Instance.Debug("Entering the FillAdapters() method in ProjectsAdapter!");
+            LogClass.Instance.Debug("Entering the FillAdapters() method in EstimatesAdapter!");
             // Each fill takes a fresh connection, as Save does, and closes and disposes it.
             connection = DataBaseProvider.CreateDbConnection();
             try
@@ -129,7 +129,7 @@ namespace Selbelor.ISOTool.Data.DataAdapters
                 }
                 connection.Dispose();
                 connection = null;
-                LogClass.Instance.Debug("Leaving with closing connection in FillAdapters() method ProjectsAdapter! /n");
+                LogClass.Instance.Debug("Leaving with closing connection in FillAdapters() method EstimatesAdapter! /n");
             }
         }
 
