@@ -104,7 +104,7 @@ namespace ProjetMVVM.ViewModel
                 View.tbLocVM.Text = GetLocalizeResource("ma_ville_est_belle");
 
                 // Assigner avec binding
-                bool b = new LocExtension("ma_ville_est_belle").SetBinding(View.tbLocVM_Binding, TextBlock.TextProperty);
+                new LocExtension("ma_ville_est_belle").SetBinding(View.tbLocVM_Binding, TextBlock.TextProperty);
             }
             else // Sinon on test les cultures
             {
@@ -114,12 +114,12 @@ namespace ProjetMVVM.ViewModel
 
                 // Cultures are compared by display name, so any culture other than default or
                 // English falls back to default.
-                if (LocalizeDictionary.Instance.Culture.DisplayName.ToString() == ci_default.DisplayName.ToString())
+                if (LocalizeDictionary.Instance.Culture.DisplayName == ci_default.DisplayName)
                 {
                     // Cycle order is default, English, Spanish, then back to default.
                     LocalizeDictionary.Instance.Culture = ci_en;
                 }
-                else if (LocalizeDictionary.Instance.Culture.DisplayName.ToString() == ci_en.DisplayName.ToString())
+                else if (LocalizeDictionary.Instance.Culture.DisplayName == ci_en.DisplayName)
                 {
                     LocalizeDictionary.Instance.Culture = ci_es;
                 }

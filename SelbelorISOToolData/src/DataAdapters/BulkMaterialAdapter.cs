@@ -81,7 +81,7 @@ namespace Selbelor.ISOTool.Data.DataAdapters
             // Tables[0] exists only after FillAdapters has run.
             DataTable dataTable = bulkMaterialsDataSet.Tables[0];
             dataTable.BeginLoadData();
-            DataRow newRow = bulkMaterialsDataSet.Tables[0].Rows.Add();
+            DataRow newRow = dataTable.Rows.Add();
             // One more than the highest ID, or 1 in an empty table. The row just added has no ID
             // yet, so MAX skips it.
             newRow["ID_BulkMaterial"] = dataTable.Compute("MAX(ID_BulkMaterial)", null) is decimal highestId ? highestId + 1 : 1;

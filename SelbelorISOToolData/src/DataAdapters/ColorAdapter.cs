@@ -85,7 +85,7 @@ namespace Selbelor.ISOTool.Data.DataAdapters
         public void New()
         {
             colorsTable.BeginLoadData();
-            DataRow newRow = colorsTable.Rows.Add();
+            colorsTable.Rows.Add();
             colorsTable.EndLoadData();
         }
 

@@ -80,7 +80,7 @@ namespace Selbelor.ISOTool.Data.DataAdapters
             // Tables[0] exists only after FillAdapters has run.
             DataTable dataTable = projectsDataSet.Tables[0];
             dataTable.BeginLoadData();
-            DataRow newRow = projectsDataSet.Tables[0].Rows.Add();
+            DataRow newRow = dataTable.Rows.Add();
             // One more than the highest ID, or 1 in an empty table. The row just added has no ID
             // yet, so MAX skips it.
             newRow["ID_Project"] = dataTable.Compute("MAX(ID_Project)", null) is decimal highestId ? highestId + 1 : 1;

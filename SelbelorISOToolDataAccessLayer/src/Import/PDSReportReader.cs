@@ -1,5 +1,4 @@
 using System;
-using System.Data;
 using Selbelor.ISOTool.Data.PDS;
 using Selbelor.ISOTool.PDS;
 
@@ -27,7 +26,7 @@ namespace Selbelor.ISOTool.DataAccessLayer.Import
                     parser.Load("PDSReportFormat.xml");
 
                     // fetch a DataSet with the parsed data
-                    DataSet ds = parser.GetDataSet();
+                    parser.GetDataSet();
                 }
 
                 return true;
